@@ -38,6 +38,66 @@ namespace MyLib
 
     }
 
+    /// <summary>
+    /// 订单类
+    /// </summary>
+    public class Order
+    {
+        private string _OrderID;
+        private string _CustomerCode;
+        private decimal _Price;
+        private int _Quantity;
+
+        /// <summary>
+        /// 订单编号
+        /// </summary>
+        public string OrderID
+        {
+            get { return _OrderID; }
+            set { _OrderID = value; }
+        }
+
+        /// <summary>
+        /// 客户编号
+        /// </summary>
+        public string CustomerCode
+        {
+            get { return _CustomerCode; }
+            set { _CustomerCode = value; }
+        }
+
+        /// <summary>
+        /// 单价
+        /// </summary>
+        public decimal Price
+        {
+            get { return _Price; }
+            set { _Price = value; }
+        }
+
+        /// <summary>
+        /// 数量
+        /// </summary>
+        public int Quantity
+        {
+            get { return _Quantity; }
+            set { _Quantity = value; }
+        }
+    }
+
+    /// <summary>
+    /// 客户类
+    /// </summary>
+    [MyCustom("客户类")]
+    public class Customer
+    {
+        [Description("测试方法")]
+        [MyCustom("自定义特性的测试方法")]
+        public void Test()
+        {
+        }
+    }
+
     public delegate void OnAddOrder( Order myOrder );
 
     public delegate void OnShowData(int index, int value);
