@@ -141,10 +141,9 @@ namespace MyLib
             decimal ret = 0;
             foreach ( Order myOrder in _MyOrders )
             {
-                // Quantity is cast to decimal so the product keeps decimal precision, e.g. price
-                // 2.50 times quantity 3 gives 7.50. An empty list returns 0.
-                decimal total = myOrder.Price * (decimal)myOrder.Quantity;
-                ret += total;
+                // The product keeps decimal precision, e.g. price 2.50 times quantity 3 gives
+                // 7.50. An empty list returns 0.
+                ret += myOrder.Price * myOrder.Quantity;
             }
             return ret;
         }
