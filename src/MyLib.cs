@@ -260,14 +260,14 @@ namespace MyLib
                 sb.AppendLine(attribute.Description);
             }
 
-            object[] attributes2 = typeof(Customer).GetMethod("Test").GetCustomAttributes( false );
+            object[] methodAttributes = typeof(Customer).GetMethod("Test").GetCustomAttributes( false );
 
             // The method's attributes are read only when there are exactly two, expecting a
             // DescriptionAttribute first and a MyCustomAttribute second.
-            if( attributes2.Length ==2 )
+            if( methodAttributes.Length ==2 )
             {
-                DescriptionAttribute desAttr = attributes2[0] as DescriptionAttribute;
-                MyCustomAttribute mca = attributes2[1] as MyCustomAttribute;
+                DescriptionAttribute desAttr = methodAttributes[0] as DescriptionAttribute;
+                MyCustomAttribute mca = methodAttributes[1] as MyCustomAttribute;
 
                 sb.AppendLine(desAttr.Description);
                 sb.AppendLine(mca.Description);
